@@ -85,11 +85,11 @@ public class Generator3 : MonoBehaviour {
 			usedLevels = new List<int>();
 			usedLevelsShortRoute = new List<int>();
 
-			// Both branches call initializeMatrix, so every request generates a new layout.
+			// A new layout is generated only when none is saved for this stage; otherwise it is loaded.
 			if(!PlayerPrefs.HasKey("ElevatorWaypoints" + levelIndex))
 				initializeMatrix();
 			else
-				initializeMatrix();	
+				loadMatrix(levelIndex.ToString());	
 		}
 	}
 	void spawnHelperCharacters()

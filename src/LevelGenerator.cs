@@ -114,6 +114,7 @@ public class LevelGenerator : MonoBehaviour {
 
 
 		int doorNumber = lift % 5;
+		doorNumberOnLevel = doorNumber;
 		// Same door slot on the target floor: nextFloor 3 and door 2 give 17, padded to three
 		// digits as Usa lift017.
 		int numberOnLevel = nextFloor * 5 + doorNumber;

@@ -276,20 +276,19 @@ public class PlayerController : MonoBehaviour
 
                                     pointToReach = hit.transform.GetComponent<LevelGenerator>().liftWaypoint.transform;
                                     nextFloorPointToReach = hit.transform.GetComponent<LevelGenerator>().nextWaypoint.transform;
-                                    // nextWaypoint sits three levels below the destination
-                                    // elevator's root, so this parent chain depends on the prefab
-                                    // hierarchy.
-                                    nextFloorPointToReach.parent.parent.parent.GetComponent<LevelGenerator>().doorsOpened = false;
+                                    // nextWaypoint is the child of the destination elevator's
+                                    // entrance, so the elevator is two parents up.
+                                    nextFloorPointToReach.parent.parent.GetComponent<LevelGenerator>().doorsOpened = false;
 
                                     // An arrival elevator that was shown as broken is reset and
                                     // its doors set to close, so it looks normal when the player
                                     // steps out.
-                                    if (nextFloorPointToReach.parent.parent.parent.GetComponent<LevelGenerator>().outOfOrderObject != null)
+                                    if (nextFloorPointToReach.parent.parent.GetComponent<LevelGenerator>().outOfOrderObject != null)
                                     {
-                                        nextFloorPointToReach.parent.parent.parent.GetComponent<LevelGenerator>().outOfOrderObject.SetActive(false);
+                                        nextFloorPointToReach.parent.parent.GetComponent<LevelGenerator>().outOfOrderObject.SetActive(false);
 
-                                        nextFloorPointToReach.parent.parent.parent.GetComponent<LevelGenerator>().lerpTime = 0;
-                                        nextFloorPointToReach.parent.parent.parent.GetComponent<LevelGenerator>().closeDoors = true;
+                                        nextFloorPointToReach.parent.parent.GetComponent<LevelGenerator>().lerpTime = 0;
+                                        nextFloorPointToReach.parent.parent.GetComponent<LevelGenerator>().closeDoors = true;
                                     }
                                     if (nextFloorPointToReach.parent.parent.FindChild("OUT_of_order(Clone)"))
                                     {
