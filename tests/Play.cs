@@ -23,9 +23,11 @@ static class Play
 	}
 
 	/// <summary>The Game scene with a stage pressed, its layout made and the camera inside on floor 20.</summary>
-	public static void Stage(int seed, string stage = "Stage 1")
+	public static void Stage(int seed, string stage = "Stage 1", Action before = null)
 	{
 		Load("Game", seed);
+		if (before != null)
+			before();
 		Program.Wait(1);
 		Program.Press(stage);
 		Program.Wait(3);

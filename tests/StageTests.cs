@@ -66,11 +66,7 @@ public class StageTests
 	[Fact]
 	public void FromStageIndexSevenALongRouteLeadsFromTheTopToo()
 	{
-		Play.Load("Game", 4);
-		PlayerPrefs.SetInt("Level7Locked", 0);
-		Program.Wait(1);
-		Program.Press("Stage 8");
-		Program.Wait(3);
+		Play.Stage(4, "Stage 8", () => PlayerPrefs.SetInt("Level7Locked", 0));
 
 		// Four floors of short route, then three of long route, each door leading to the floor before.
 		Assert.Equal(7, Generator3.usedLevels.Count);
