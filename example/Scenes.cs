@@ -145,7 +145,7 @@ namespace Example
 
 			generator.maid = Host.Prefab("Maid");
 			generator.maid.AddComponent<HelperCharacter>();
-			generator.maid.AddComponent<AudioSource>().clip = Sound(4f);
+			generator.maid.AddComponent<AudioSource>().clip = Sound(60f);
 
 			generator.securityGuard = Host.Prefab("SecurityGuard");
 			generator.securityGuard.AddComponent<HelperCharacter>();

@@ -29,4 +29,19 @@ public class RewardTests
 		DateTime next = DateTime.FromBinary(Convert.ToInt64(PlayerPrefs.GetString("NextDate")));
 		Assert.InRange(next - DateTime.Now, TimeSpan.FromDays(6.9), TimeSpan.FromDays(7));
 	}
+
+	[Fact]
+	public void TheStageMenuShowsTheWeeklyBonusUntilItsButtonClearsIt()
+	{
+		Play.Load("Game");
+		PlayerPrefs.SetString("NextDate", DateTime.Now.AddDays(-1).ToBinary().ToString());
+		Program.Wait(0.1f);
+		Assert.True(Play.Shows("label", "Weekly bonus: +20 tries"));
+
+		Program.Press("OK");
+		Program.Wait(0.1f);
+		Assert.Equal(0, PlayerPrefs.GetInt("ShowReward"));
+		Assert.False(Play.Shows("label", "Weekly bonus: +20 tries"));
+		Assert.True(Play.Shows("button", "Stage 1"));
+	}
 }
