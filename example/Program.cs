@@ -117,7 +117,7 @@ namespace Example
 			{
 				TextMesh text = go.GetComponent<TextMesh>();
 				if (text != null && go.GetComponent<Renderer>().enabled)
-					Console.WriteLine("text " + (go.transform.parent == null ? go.name : go.transform.parent.name) + ": " + text.text);
+					Console.WriteLine("text " + (go.transform.parent == null ? string.Empty : go.transform.parent.name + "/") + go.name + ": " + text.text);
 			}
 			foreach (KeyValuePair<int, EtceteraAndroid.Notification> n in EtceteraAndroid.pendingNotifications)
 				Console.WriteLine("notification " + n.Key + " in " + n.Value.secondsFromNow + " s: " + n.Value.subtitle);

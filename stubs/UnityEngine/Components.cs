@@ -199,7 +199,6 @@ namespace UnityEngine
 				{
 					best = near;
 					hitInfo.transform = go.transform;
-					hitInfo.distance = near;
 				}
 			}
 			return hitInfo.transform != null;
