@@ -15,6 +15,7 @@ namespace Example
 			Host.Register("Splash", Splash);
 			Host.Register("SplashVideo", SplashVideo);
 			Host.Register("Game", Game);
+			Host.Register("Earlier", Earlier);
 		}
 
 		/// <summary>Where CameraMover puts the camera on a floor, less half a unit: the height of the floor's door centres.</summary>
@@ -126,6 +127,27 @@ namespace Example
 			systems.AddComponent<NotificationSystem>();
 
 			Scenery();
+		}
+
+		// The Game scene with the earlier scripts that it leaves out, each on an object of its own:
+		// Generator prints its table, Generator2 lays out and labels the doors, and MoveCharacter
+		// walks the player three units along floor 20.
+		static void Earlier()
+		{
+			Game();
+			new GameObject("Generator1").AddComponent<Generator>();
+			new GameObject("Generator2").AddComponent<Generator2>();
+
+			MoveCharacter walker = new GameObject("MoveCharacter").AddComponent<MoveCharacter>();
+			walker.playerObject = GameObject.FindGameObjectWithTag("Player").transform;
+			walker.floorWaypoints = new Transform[2];
+			for (int i = 0; i < 2; i++)
+			{
+				walker.floorWaypoints[i] = new GameObject("floorWaypoint" + i).transform;
+				walker.floorWaypoints[i].position = walker.playerObject.position + new Vector3(3 * i, 0, 0);
+			}
+			walker.currentWaypoint = 1;
+			walker.moveToPoint = true;
 		}
 
 		static Generator3 Generator()

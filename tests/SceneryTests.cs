@@ -49,26 +49,21 @@ public class SceneryTests
 	[Fact]
 	public void MoveCharacterWalksItsObjectToTheCurrentWaypointAndStops()
 	{
-		Play.Load("Game");
-		MoveCharacter mover = new GameObject("Walker").AddComponent<MoveCharacter>();
-		mover.playerObject = new GameObject("Walked").transform;
-		mover.floorWaypoints = new[] { new GameObject("a").transform, new GameObject("b").transform };
-		mover.floorWaypoints[1].position = new Vector3(6, 0, 0);
-		mover.currentWaypoint = 1;
-		mover.moveToPoint = true;
+		Play.Load("Earlier");
+		MoveCharacter mover = GameObject.Find("MoveCharacter").GetComponent<MoveCharacter>();
+		Vector3 start = mover.playerObject.position;
 
-		Program.Wait(1);
-		Assert.Equal(3, mover.playerObject.position.x, 1);
-		Program.Wait(1.1f);
-		Assert.Equal(new Vector3(6, 0, 0), mover.playerObject.position);
+		Program.Wait(0.5f);
+		Assert.Equal(1.5f, Vector3.Distance(start, mover.playerObject.position), 1);
+		Program.Wait(0.6f);
+		Assert.Equal(mover.floorWaypoints[1].position, mover.playerObject.position);
 		Assert.False(mover.moveToPoint);
 	}
 
 	[Fact]
 	public void Generator2LabelsSavesAndLoadsBackItsLayout()
 	{
-		Play.Load("Game");
-		new GameObject("Generator2").AddComponent<Generator2>();
+		Play.Load("Earlier");
 		Program.Wait(1.2f);
 
 		string[] saved = PlayerPrefs.GetString("ElevatorWaypoints").Split(' ');
@@ -76,8 +71,7 @@ public class SceneryTests
 		Assert.Equal(saved, Enumerable.Range(0, 105).Select(n => Play.Door(n).thisTextMesh.text));
 		Assert.Equal(9, PlayerPrefs.GetString("UsedLevels").Split(' ').Length);
 
-		Host.Load("Game");
-		new GameObject("Generator2").AddComponent<Generator2>();
+		Host.Load("Earlier");
 		Program.Wait(1.2f);
 		Assert.Equal(saved, Enumerable.Range(0, 105).Select(n => Play.Door(n).thisTextMesh.text));
 		Assert.Equal(saved, Enumerable.Range(0, 105).Select(n => Play.Door(n).nextFloor.ToString()));
@@ -86,15 +80,17 @@ public class SceneryTests
 	[Fact]
 	public void GeneratorPrintsItsTwentyFloorRouteTable()
 	{
-		Play.Load("Game");
 		TextWriter console = Console.Out;
 		StringWriter printed = new StringWriter();
 		Console.SetOut(printed);
-		new GameObject("Generator").AddComponent<Generator>();
+		Play.Load("Earlier");
 		Program.Wait(1 / 30f);
 		Console.SetOut(console);
 
+		// Generator's 20 rows come first, then Generator2's 21.
 		string[] table = printed.ToString().Split('\n').Where(line => line.StartsWith("Etaj")).ToArray();
-		Assert.Equal(Enumerable.Range(0, 20).Select(i => "Etaj " + i + " : "), table.Select(line => line.Substring(0, line.IndexOf(':') + 2)));
+		Assert.Equal(41, table.Length);
+		Assert.Equal(Enumerable.Range(0, 20).Select(i => "Etaj " + i + " : "), table.Take(20).Select(line => line.Substring(0, line.IndexOf(':') + 2)));
+		Assert.DoesNotContain(" ", table[19].Substring(10).Trim());
 	}
 }
