@@ -26,8 +26,6 @@ namespace UnityEngine
 
 		public static bool operator !=(Object a, Object b) { return !(a == b); }
 		public static implicit operator bool(Object o) { return o != null; }
-		public override bool Equals(object o) { return o is Object && this == (Object)o; }
-		public override int GetHashCode() { return base.GetHashCode(); }
 
 		// Copies the object's whole hierarchy into the scene; references inside it follow the copy.
 		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
