@@ -135,7 +135,7 @@ namespace UnityEngine
 			get
 			{
 				foreach (Camera c in Host.cameras)
-					if (c.gameObject.tag == "MainCamera" && c.gameObject.inScene && c.gameObject.activeInHierarchy)
+					if (c.gameObject.tag == "MainCamera" && c.gameObject.activeInScene)
 						return c;
 				return null;
 			}
@@ -176,7 +176,7 @@ namespace UnityEngine
 			foreach (GameObject go in Host.objects)
 			{
 				BoxCollider box = go.GetComponent<BoxCollider>();
-				if (box == null || !go.inScene || !go.activeInHierarchy)
+				if (box == null || !go.activeInScene)
 					continue;
 				Quaternion inverse = Quaternion.Inverse(go.transform.rotation);
 				Vector3 o = inverse * (ray.origin - go.transform.position), d = inverse * ray.direction;

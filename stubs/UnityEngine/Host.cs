@@ -40,7 +40,7 @@ namespace UnityEngine
 		/// <summary>The active objects of the loaded scene.</summary>
 		public static List<GameObject> SceneObjects()
 		{
-			return objects.FindAll(go => go.inScene && go.activeInHierarchy);
+			return objects.FindAll(go => go.activeInScene);
 		}
 
 		/// <summary>An object outside the scene: never found, its scripts never called; Instantiate copies it.</summary>
@@ -138,7 +138,7 @@ namespace UnityEngine
 			return c;
 		}
 
-		static bool Live(MonoBehaviour b) { return !b.destroyed && b.gameObject.inScene && b.gameObject.activeInHierarchy; }
+		static bool Live(MonoBehaviour b) { return !b.destroyed && b.gameObject.activeInScene; }
 
 		static void Awake(MonoBehaviour b)
 		{
@@ -149,12 +149,12 @@ namespace UnityEngine
 			}
 		}
 
-		static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+		static readonly Dictionary<(Type, string), MethodInfo> methods = new Dictionary<(Type, string), MethodInfo>();
 
 		// Found by name, whatever their access; an exception is printed and the frame goes on.
 		static void Call(MonoBehaviour b, string name, params object[] args)
 		{
-			string key = b.GetType().FullName + "." + name;
+			(Type, string) key = (b.GetType(), name);
 			MethodInfo m;
 			if (!methods.TryGetValue(key, out m))
 				methods[key] = m = b.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);

@@ -72,7 +72,8 @@ namespace UnityEngine
 
 		public bool activeSelf { get { return active; } }
 		public bool activeInHierarchy { get { return active && (transform.parent == null || transform.parent.gameObject.activeInHierarchy); } }
-		internal bool inScene { get { return !destroyed && !transform.root.gameObject.prefab; } }
+		// Active, in the loaded scene and not part of a prefab: what Find and the frame loop see.
+		internal bool activeInScene { get { return !destroyed && !transform.root.gameObject.prefab && activeInHierarchy; } }
 
 		public void SetActive(bool value) { active = value; }
 
@@ -98,7 +99,7 @@ namespace UnityEngine
 		public static GameObject Find(string name)
 		{
 			foreach (GameObject go in Host.objects)
-				if (go.name == name && go.inScene && go.activeInHierarchy)
+				if (go.name == name && go.activeInScene)
 					return go;
 			return null;
 		}
@@ -107,7 +108,7 @@ namespace UnityEngine
 		{
 			List<GameObject> found = new List<GameObject>();
 			foreach (GameObject go in Host.objects)
-				if (go.tag == tag && go.inScene && go.activeInHierarchy)
+				if (go.tag == tag && go.activeInScene)
 					found.Add(go);
 			return found.ToArray();
 		}
