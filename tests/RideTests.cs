@@ -73,11 +73,8 @@ public class RideTests
 	public void TheGroundFloorFinishesTheStageAndOpensTheNextOne()
 	{
 		Play.Stage(2);
-		int route = Generator3.usedLevels[0];
-		Play.Ride(Play.DoorTo(20, route));
-		Program.Tap(Play.Name(Play.DoorTo(route, 0)));
+		ReachTheGround();
 
-		Assert.True(Play.Until(() => Play.Menu.activeMenu == 6, 40));
 		Assert.Equal(Scenes.DoorY(0) - 1.1f, Play.Controller.Player.position.y, 3);
 		Assert.Equal(1, PlayerPrefs.GetInt("FinishedLevel0"));
 		Assert.Equal(0, PlayerPrefs.GetInt("Level1Locked", 1));
@@ -99,11 +96,17 @@ public class RideTests
 	{
 		Play.Stage(2);
 		PlayerPrefs.SetInt("Best0", 1);
+		ReachTheGround();
+		Assert.Equal(1, PlayerPrefs.GetInt("Best0"));
+	}
+
+	// Rides the route down to the ground floor and waits for menu 6.
+	static void ReachTheGround()
+	{
 		int route = Generator3.usedLevels[0];
 		Play.Ride(Play.DoorTo(20, route));
 		Program.Tap(Play.Name(Play.DoorTo(route, 0)));
 		Assert.True(Play.Until(() => Play.Menu.activeMenu == 6, 40));
-		Assert.Equal(1, PlayerPrefs.GetInt("Best0"));
 	}
 
 	[Fact]

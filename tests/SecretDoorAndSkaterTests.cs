@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using Example;
 using UnityEngine;
@@ -32,9 +33,9 @@ public class SecretDoorAndSkaterTests
 	}
 
 	// Seed 5 sends the skater at the tap on the route floor's door to the ground.
-	static int BlockTheGroundDoor(bool gun)
+	static int BlockTheGroundDoor(Action before = null)
 	{
-		Play.Stage(5, before: () => { if (gun) PlayerPrefs.SetInt("GunPurchased", 1); });
+		Play.Stage(5, before: before);
 		int route = Generator3.usedLevels[0];
 		Play.Ride(Play.DoorTo(20, route));
 		int door = Play.DoorTo(route, 0);
@@ -48,7 +49,7 @@ public class SecretDoorAndSkaterTests
 	[Fact]
 	public void TheSkaterRollsIntoTheElevatorAndBlocksIt()
 	{
-		int door = BlockTheGroundDoor(false);
+		int door = BlockTheGroundDoor();
 		Skater skater = Skater.thisInstace;
 		Transform inside = Play.Door(door).liftWaypoint.transform.GetChild(0);
 
@@ -73,7 +74,7 @@ public class SecretDoorAndSkaterTests
 	[Fact]
 	public void WithTheGunTheShootButtonStopsTheSkaterAndUnblocksTheDoor()
 	{
-		BlockTheGroundDoor(true);
+		BlockTheGroundDoor(() => PlayerPrefs.SetInt("GunPurchased", 1));
 		Skater skater = Skater.thisInstace;
 		Program.Wait(1.5f);
 		Assert.False(Play.Shows("button", "Shoot"));
@@ -96,10 +97,7 @@ public class SecretDoorAndSkaterTests
 	[Fact]
 	public void TheFirstTimeTimeStopsAtTheShootButtonWithTheArrow()
 	{
-		Play.Stage(5, before: () => { PlayerPrefs.SetInt("GunPurchased", 1); PlayerPrefs.SetInt("GunFirstTime", 1); });
-		int route = Generator3.usedLevels[0];
-		Play.Ride(Play.DoorTo(20, route));
-		Program.Tap(Play.Name(Play.DoorTo(route, 0)));
+		BlockTheGroundDoor(() => { PlayerPrefs.SetInt("GunPurchased", 1); PlayerPrefs.SetInt("GunFirstTime", 1); });
 		Program.Wait(2);
 
 		Assert.Equal(0, Time.timeScale);

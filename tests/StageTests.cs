@@ -80,14 +80,15 @@ public class StageTests
 	public void AStagePlayedAgainLoadsItsSavedLayout()
 	{
 		Play.Stage(5);
-		string[] labels = Enumerable.Range(0, 105).Select(n => Play.Door(n).thisTextMesh.text + GameObject.Find(Play.Name(n)).tag).ToArray();
+		string[] Layout() => Enumerable.Range(0, 105).Select(n => Play.Door(n).thisTextMesh.text + GameObject.Find(Play.Name(n)).tag).ToArray();
+		string[] labels = Layout();
 
 		Application.LoadLevel("Game");
 		Program.Wait(1);
 		Program.Press("Stage 1");
 		Program.Wait(3);
 
-		Assert.Equal(labels, Enumerable.Range(0, 105).Select(n => Play.Door(n).thisTextMesh.text + GameObject.Find(Play.Name(n)).tag).ToArray());
+		Assert.Equal(labels, Layout());
 		Assert.Equal(0, Host.exceptions);
 	}
 }
