@@ -59,8 +59,8 @@ public class Generator3 : MonoBehaviour {
 		totalTries = PlayerPrefs.GetInt ("TotalTries", 200);
 		triesPerLevel = new int[20] {10, 10, 10, 10, 10, 10, 10, 10, 10, 10, 11, 12, 13, 14, 15, 16, 17, 18, 19, 20};
 
-		// Copies the reference, not the array, so both names point to the same array.
-		defaultTriesPerLevel = triesPerLevel;
+		// A copy of the array, so spent tries leave the defaults as they are.
+		defaultTriesPerLevel = (int[])triesPerLevel.Clone();
 
 		loadedLevels = new int[20];
 
@@ -391,8 +391,8 @@ public class Generator3 : MonoBehaviour {
 	}
 	void initializeMatrix()
 	{
-		// Resets the shared array reference; no values are restored.
-		triesPerLevel = defaultTriesPerLevel;
+		// Restores every stage's tries from a copy of the defaults.
+		triesPerLevel = (int[])defaultTriesPerLevel.Clone();
 
 		freeElevators = new int[21];
 
@@ -477,8 +477,8 @@ public class Generator3 : MonoBehaviour {
 			addBrokenElevators();
 	}	
 		/// <summary>
-		/// Recurses through longRoutes, decrementing the table entry, so this stage's count stays
-		/// at 0 for later calls.
+		/// Recurses through longRoutes, decrementing the table entry on the way in and restoring it
+		/// on the way out, so a later generation of this stage gets its long routes too.
 		/// </summary>
 		void generateLongRoute(int numberOfElevators)
 		{
@@ -522,6 +522,8 @@ public class Generator3 : MonoBehaviour {
 				generateLongRoute(longRouteElevators[levelIndex]);
 			else
 				addBrokenElevators();
+
+			longRoutes[levelIndex] ++;
 		}
 		
 		void fillMatrix()
@@ -539,9 +541,7 @@ public class Generator3 : MonoBehaviour {
 							
 							int value = Random.Range(1,20) ;
 							
-							// The bound uses usedLevels.Count but indexes usedLevelsShortRoute,
-							// which is shorter whenever a long route exists.
-							for (int m = 0; m < usedLevels.Count - 3; m++)
+							for (int m = 0; m < usedLevelsShortRoute.Count; m++)
 							{
 							if(value == usedLevelsShortRoute[m] || value == i)
 									foundLevel = false;
@@ -637,10 +637,10 @@ public class Generator3 : MonoBehaviour {
 						{
 							foundLevel = true;
 							
-							// Filler targets avoid floor 0 and the current floor.
+							// Filler targets avoid floor 0, the current floor and the short-route floors.
 							int value = Random.Range(1,20) ;
 
-							for (int m = 0; m < usedLevels.Count - 3; m++)
+							for (int m = 0; m < usedLevelsShortRoute.Count; m++)
 							{
 								if(value == usedLevelsShortRoute[m] || value == i)
 									foundLevel = false;

@@ -72,18 +72,17 @@ public class LevelGenerator : MonoBehaviour {
 		go.transform.localEulerAngles = new Vector3(-90, 180, 0);
 		go.transform.localScale = new Vector3(1,1,1) * 0.00015f;
 
-		// Range is 0 to 19; the loop compares with floor before it is read from the name below, so
-		// it uses the inspector value.
-		nextFloor =  Random.Range(0, 20);
-		while(nextFloor == floor){
-			nextFloor =  Random.Range(0, 20);
-		}
-
 		// The name must hold an integer from index 8 on; if that text is 42, floor is 8 and door
 		// number is 2.
 		int lift = int.Parse(transform.name.Substring(8));
 
 		floor = int.Parse(transform.name.Substring(8))/5;
+
+		// Range is 0 to 19, never the door's own floor.
+		nextFloor =  Random.Range(0, 20);
+		while(nextFloor == floor){
+			nextFloor =  Random.Range(0, 20);
+		}
 
 		switch(floor){
 		case 20:

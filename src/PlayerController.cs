@@ -165,9 +165,9 @@ public class PlayerController : MonoBehaviour
 
         if (Camera.main.GetComponent<CameraMover>().inside)
         {
-            // GetMouseButton is true on every held frame, not just the first; canClick being
-            // cleared by an accepted action is what keeps one press from acting twice.
-            if (Input.GetMouseButton(0) && canClick && Time.timeScale > 0)
+            // GetMouseButtonDown is true only in the frame the press begins, so a held press spends
+            // one try; canClick being cleared by an accepted action keeps taps out during it.
+            if (Input.GetMouseButtonDown(0) && canClick && Time.timeScale > 0)
             {
                 RaycastHit hit;
                 Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
@@ -341,11 +341,11 @@ public class PlayerController : MonoBehaviour
                                         StartCoroutine(WalkToPoint(Vector3.Distance(Player.position, pointToReach.position), hit.transform.GetComponent<LevelGenerator>().nextFloor, hit.transform.GetComponent<LevelGenerator>()));
                                         hit.transform.GetComponent<LevelGenerator>().saveLiftState = true;
                                         blockedElevator = null;
-                                    }
 
-                                    // A successful ride stops the idle timer; WalkOutOfElevator
-                                    // starts it again on arrival.
-                                    StopCoroutine("WaitForImpatientAnimation");
+                                        // A successful ride stops the idle timer; WalkOutOfElevator
+                                        // starts it again on arrival.
+                                        StopCoroutine("WaitForImpatientAnimation");
+                                    }
                                 }
 
                                 break;

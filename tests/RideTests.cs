@@ -39,7 +39,9 @@ public class RideTests
 		Assert.True(broken.outOfOrderObject.activeSelf);
 		Assert.True(Vector3.Distance(broken.leftDoor.localPosition, broken.openedLeftPos) < Vector3.Distance(closed, broken.openedLeftPos) / 10);
 		Assert.Equal(9, Generator3.triesPerLevel[0]);
-		Program.Tap(broken.name);
+		// A press held for three frames is one tap.
+		for (int frame = 0; frame < 3; frame++)
+			Program.Tap(broken.name);
 		Program.Wait(2);
 		Assert.Equal(8, Generator3.triesPerLevel[0]);
 		Assert.Equal(20, Play.Mover.currentFloor);
@@ -49,7 +51,7 @@ public class RideTests
 	[Fact]
 	public void TriesComeFromTheStageThenTheTotalAndWithNoneLeftATapOpensMenuEight()
 	{
-		Play.Stage(2);
+		Play.Stage(3);
 		Generator3.triesPerLevel[0] = 0;
 		Generator3.totalTries = 1;
 		string broken = Enumerable.Range(100, 5).Select(Play.Name).First(n => GameObject.Find(n).tag == "Broken");

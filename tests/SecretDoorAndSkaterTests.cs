@@ -9,7 +9,7 @@ public class SecretDoorAndSkaterTests
 	[Fact]
 	public void ASecretDoorLeadsByTheStairsToTheOtherDoorsFloor()
 	{
-		Play.Stage(11);
+		Play.Stage(10);
 		int route = Generator3.usedLevels[0];
 		Play.Ride(Play.DoorTo(20, route));
 		GameObject enter = GameObject.FindGameObjectsWithTag("SecretDoor").Single(d => d.GetComponent<SecretDoorController>().floor == route);

@@ -74,6 +74,24 @@ public class StageTests
 			Play.DoorTo(Generator3.usedLevels[i], Generator3.usedLevels[i - 1]);
 		Play.DoorTo(20, Generator3.usedLevels[3]);
 		Play.DoorTo(20, Generator3.usedLevels[6]);
+
+		// Made again with no saved layout, the stage gets its long route and its tries back.
+		Play.Ride(Play.DoorTo(20, Generator3.usedLevels[6]));
+		PlayerPrefs.DeleteKey("ElevatorWaypoints7");
+		Generator3.loadLevel = true;
+		Program.Wait(2);
+		Assert.Equal(7, Generator3.usedLevels.Count);
+		Assert.Equal(10, Generator3.triesPerLevel[7]);
+	}
+
+	[Fact]
+	public void FillerDoorsLeadToNoFloorOfTheRoute()
+	{
+		Play.Stage(6, "Stage 6", () => PlayerPrefs.SetInt("Level5Locked", 0));
+
+		// Into each route floor leads one door: the one from the floor before it on the route.
+		foreach (int floor in Generator3.usedLevels)
+			Assert.Single(Enumerable.Range(0, 105), n => Play.Door(n).nextFloor == floor);
 	}
 
 	[Fact]

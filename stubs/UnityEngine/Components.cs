@@ -221,11 +221,13 @@ namespace UnityEngine
 	public static class Input
 	{
 		static Vector3 lastPosition;
+		static bool wasDown;
 
 		public static Vector3 mousePosition { get { return Host.click ?? lastPosition; } }
-		public static bool GetMouseButton(int button) { return button == 0 && Host.click.HasValue; }
+		// True in the first frame of a press: one with the button down after one without.
+		public static bool GetMouseButtonDown(int button) { return button == 0 && Host.click.HasValue && !wasDown; }
 
-		internal static void Release() { lastPosition = mousePosition; }
+		internal static void Release() { lastPosition = mousePosition; wasDown = Host.click.HasValue; }
 	}
 
 	// GUI's origin is top left; a button is true in the frame when a click lands inside it.
