@@ -93,7 +93,7 @@ public class MainMenu : MonoBehaviour {
 		}
 
 		// At the left edge, where no door lies behind the button.
-		if(PlayerController.showShootButton && PlayerController.gunPurchased && Skater.thisInstace != null && !Skater.skaterDead){
+		if(PlayerController.showShootButton && PlayerController.gunPurchased && Skater.thisInstance != null && !Skater.skaterDead){
 			Rect shootRect = new Rect(10, Screen.height / 2 - 25, 60, 50);
 
 			if(showArrow){

@@ -16,7 +16,7 @@ public struct Position
 }
 
 public class Skater : MonoBehaviour {
-	public static  Skater thisInstace;
+	public static  Skater thisInstance;
 
 	public Transform player;
 
@@ -51,7 +51,7 @@ public class Skater : MonoBehaviour {
 	}
 
 	void Awake () {
-		thisInstace = this;
+		thisInstance = this;
 
 		player = GameObject.FindGameObjectWithTag ("Player").transform;
 	}
@@ -93,16 +93,16 @@ public class Skater : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Assumes the single latest Awake set thisInstace; a second skater would replace it.
+	/// Assumes the single latest Awake set thisInstance; a second skater would replace it.
 	/// </summary>
 	public static void StopSkater ()
 	{
 		// Cancels the path tween so its completion callback never also runs switchAnimation.
-		LeanTween.cancel (thisInstace.gameObject);
+		LeanTween.cancel (thisInstance.gameObject);
 
-		thisInstace.player.LookAt (thisInstace.transform.position, thisInstace.player.up);
-		thisInstace.transform.LookAt(thisInstace.player.transform.position, thisInstace.transform.up);
-		thisInstace.StartCoroutine(thisInstace.SkaterDeath());
+		thisInstance.player.LookAt (thisInstance.transform.position, thisInstance.player.up);
+		thisInstance.transform.LookAt(thisInstance.player.transform.position, thisInstance.transform.up);
+		thisInstance.StartCoroutine(thisInstance.SkaterDeath());
 
 		skaterDead = true;
 	}

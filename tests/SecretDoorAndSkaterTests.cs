@@ -40,8 +40,8 @@ public class SecretDoorAndSkaterTests
 		Play.Ride(Play.DoorTo(20, route));
 		int door = Play.DoorTo(route, 0);
 		Program.Tap(Play.Name(door));
-		Assert.True(Skater.thisInstace != null);
-		Assert.Equal(new Vector3(-12, Play.Controller.Player.position.y, Play.Controller.Player.position.z), Skater.thisInstace.transform.position);
+		Assert.True(Skater.thisInstance != null);
+		Assert.Equal(new Vector3(-12, Play.Controller.Player.position.y, Play.Controller.Player.position.z), Skater.thisInstance.transform.position);
 		Assert.Equal(1, Generator3.freeElevators[route]);
 		return door;
 	}
@@ -50,7 +50,7 @@ public class SecretDoorAndSkaterTests
 	public void TheSkaterRollsIntoTheElevatorAndBlocksIt()
 	{
 		int door = BlockTheGroundDoor();
-		Skater skater = Skater.thisInstace;
+		Skater skater = Skater.thisInstance;
 		Transform inside = Play.Door(door).liftWaypoint.transform.GetChild(0);
 
 		Program.Wait(3.2f);
@@ -75,7 +75,7 @@ public class SecretDoorAndSkaterTests
 	public void WithTheGunTheShootButtonStopsTheSkaterAndUnblocksTheDoor()
 	{
 		BlockTheGroundDoor(() => PlayerPrefs.SetInt("GunPurchased", 1));
-		Skater skater = Skater.thisInstace;
+		Skater skater = Skater.thisInstance;
 		Program.Wait(1.5f);
 		Assert.False(Play.Shows("button", "Shoot"));
 		Program.Wait(0.3f);
