@@ -521,7 +521,7 @@ public class PlayerController : MonoBehaviour
             yield return null;
         }
 
-        pointToReach = enterDoor.transform.transform.FindChild("PointInside").transform;
+        pointToReach = enterDoor.transform.FindChild("PointInside").transform;
         Player.LookAt(pointToReach);
 
         while (Player.transform.position != pointToReach.position)
@@ -555,7 +555,7 @@ public class PlayerController : MonoBehaviour
 
         Camera.main.GetComponent<CameraMover>().MoveIn(floor);
         Player.position = exitDoor.transform.FindChild("PointInside").transform.position;
-        pointToReach = exitDoor.transform.transform.FindChild("PointOutside").transform;
+        pointToReach = exitDoor.transform.FindChild("PointOutside").transform;
         Player.LookAt(pointToReach);
 
         while (Player.transform.position != pointToReach.position)
@@ -568,7 +568,7 @@ public class PlayerController : MonoBehaviour
         transform.GetComponent<CameraMover>().currentFloor = currentFloor;
         exitDoor.GetComponent<Animation>().Play("Close");
 
-        pointToReach = exitDoor.transform.transform.FindChild("PointOutsideFinal").transform;
+        pointToReach = exitDoor.transform.FindChild("PointOutsideFinal").transform;
         Player.LookAt(pointToReach);
 
         while (Player.transform.position != pointToReach.position)
