@@ -38,8 +38,7 @@ public class NotificationSystem : MonoBehaviour {
 				if(PlayerPrefs.HasKey("NextDate")){
 					// NextDate holds DateTime.ToBinary as a decimal string, the format
 					// RewardHandler writes.
-					long temp = System.Convert.ToInt64(PlayerPrefs.GetString("NextDate"));
-					System.DateTime nextDateForReward = System.DateTime.FromBinary(temp);
+					System.DateTime nextDateForReward = System.DateTime.FromBinary(System.Convert.ToInt64(PlayerPrefs.GetString("NextDate")));
 					// Delay is the seconds left until the weekly bonus; if that date has passed it
 					// is negative.
 					currentNotification = EtceteraAndroid.scheduleNotification ((long)nextDateForReward.Subtract(System.DateTime.Now).TotalSeconds, "Elevator Insanity", "You've received a weekly bonus!", " ", " ");

@@ -10,8 +10,7 @@ public class RewardHandler : MonoBehaviour {
 		currentDate = System.DateTime.Now;
 
 		if(PlayerPrefs.HasKey("NextDate")){
-			long temp = System.Convert.ToInt64(PlayerPrefs.GetString("NextDate"));
-			nextDate = System.DateTime.FromBinary(temp);
+			nextDate = System.DateTime.FromBinary(System.Convert.ToInt64(PlayerPrefs.GetString("NextDate")));
 
 			// Grants 20 tries (total defaults to 200) and sets the next date a week from now, not
 			// a week after the old date.
