@@ -162,9 +162,6 @@ namespace UnityEngine
 
 		// The upper bound is left out.
 		public static int Range(int min, int max) { return max <= min ? min : generator.Next(min, max); }
-
-		// Both bounds are kept.
-		public static float Range(float min, float max) { return min + (float)generator.NextDouble() * (max - min); }
 	}
 
 	public struct Rect

@@ -230,7 +230,6 @@ namespace UnityEngine
 				value.children.Add(this);
 		}
 
-		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
 
 		// A direct child, active or not.
